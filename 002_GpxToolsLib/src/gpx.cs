@@ -4,11 +4,11 @@ namespace GpxToolsLib {
 	using System.Globalization;
 
 	[XmlType("gpx")]
-	public class Gpx : System.ComponentModel.INotifyPropertyChanged {
+	public class gpx : System.ComponentModel.INotifyPropertyChanged {
 		
-		private List<Waypoint> wptField;
+		private List<wpt> wptField;
 
-		private List<Track> trkField;
+		private List<trk> trkField;
 
 		private string versionField;
 
@@ -17,9 +17,9 @@ namespace GpxToolsLib {
 		/// <summary>
 		/// Both lists start empty rather than null, so callers can add to them at once.
 		/// </summary>
-		public Gpx() {
-            this.trkField = new List<Track>();
-            this.wptField = new List<Waypoint>();
+		public gpx() {
+            this.trkField = new List<trk>();
+            this.wptField = new List<wpt>();
 			// These attribute values are written whenever they are not overwritten, including when
 			// a file read in had none.
 			this.versionField = "1.1";
@@ -31,7 +31,7 @@ namespace GpxToolsLib {
 		/// wrapping list element.
 		/// </summary>
 		[XmlElement("wpt")]
-		public List<Waypoint> Waypoints {
+		public List<wpt> wpt {
 			get {
 				return this.wptField;
 			}
@@ -43,18 +43,18 @@ namespace GpxToolsLib {
 				if ((this.wptField != null)) {
 					if ((this.wptField.Equals(value) != true)) {
 						this.wptField = value;
-						this.OnPropertyChanged("Waypoints");
+						this.OnPropertyChanged("wpt");
 					}
 				}
 				else {
 					this.wptField = value;
-					this.OnPropertyChanged("Waypoints");
+					this.OnPropertyChanged("wpt");
 				}
 			}
 		}
 		
 		[XmlElement("trk")]
-		public List<Track> Tracks {
+		public List<trk> trk {
 			get {
 				return this.trkField;
 			}
@@ -62,12 +62,12 @@ namespace GpxToolsLib {
 				if ((this.trkField != null)) {
 					if ((this.trkField.Equals(value) != true)) {
 						this.trkField = value;
-						this.OnPropertyChanged("Tracks");
+						this.OnPropertyChanged("trk");
 					}
 				}
 				else {
 					this.trkField = value;
-					this.OnPropertyChanged("Tracks");
+					this.OnPropertyChanged("trk");
 				}
 			}
 		}
@@ -122,7 +122,7 @@ namespace GpxToolsLib {
 	}
 
 	[XmlType("wpt")]
-	public class Waypoint : System.ComponentModel.INotifyPropertyChanged {
+	public class wpt : System.ComponentModel.INotifyPropertyChanged {
 
 		private string eleField = null;
 
@@ -140,7 +140,7 @@ namespace GpxToolsLib {
 
 		private string lonField = null;
 
-		public Waypoint() {
+		public wpt() {
 		}
 
         /// <summary>
@@ -327,17 +327,17 @@ namespace GpxToolsLib {
 	}
 
 	/// <summary>
-	/// The XmlType name makes each item in Track.trkseg serialize as a trkpt element.
+	/// The XmlType name makes each item in trk.trkseg serialize as a trkpt element.
 	/// </summary>
 	[XmlType("trkpt")]
-	public class TrackPoint : System.ComponentModel.INotifyPropertyChanged {
+	public class trkpt : System.ComponentModel.INotifyPropertyChanged {
 
 		private string eleField = null;
 		private System.DateTime timeField;
 		private string latField = null;
 		private string lonField = null;
 
-		public TrackPoint() {
+		public trkpt() {
 		}
 
 		/// <summary>
@@ -434,14 +434,14 @@ namespace GpxToolsLib {
 	}
 
 	[XmlType("trk")]
-	public class Track : System.ComponentModel.INotifyPropertyChanged {
+	public class trk : System.ComponentModel.INotifyPropertyChanged {
 		
 		private string nameField = null;
 		
-		private List<TrackPoint> trksegField;
+		private List<trkpt> trksegField;
 
-		public Track() {
-            this.trksegField = new List<TrackPoint>();
+		public trk() {
+            this.trksegField = new List<trkpt>();
 		}
 		
 		public string name {
@@ -466,7 +466,7 @@ namespace GpxToolsLib {
 		/// Without an XmlElement attribute this list is written as a single trkseg element holding
 		/// one trkpt element per point, so a track carries exactly one segment.
 		/// </summary>
-		public List<TrackPoint> trkseg {
+		public List<trkpt> trkseg {
 			get {
 				return this.trksegField;
 			}
@@ -502,10 +502,10 @@ namespace GpxToolsLib {
 		
 		private string descField = null;
 		
-		private List<Waypoint> rteptField;
+		private List<wpt> rteptField;
 
 		public Route() {
-            this.rteptField = new List<Waypoint>();
+            this.rteptField = new List<wpt>();
 		}
 
 		public string name {
@@ -562,7 +562,7 @@ namespace GpxToolsLib {
 			}
 		}
 		
-		public List<Waypoint> rtept {
+		public List<wpt> rtept {
 			get {
 				return this.rteptField;
 			}
