@@ -661,6 +661,19 @@ namespace TrailMap.Controls
 
         private void bttnGetWaypointElevation_Click(object sender, RoutedEventArgs e)
         {
+            // Each loaded waypoint takes the ele of the loaded track point nearest to it by
+            // latitude and longitude. Without track points the waypoints stay as they are.
+            List<trkpt> trackPoints = inputTrks.SelectMany(aTrk => aTrk.trkseg).ToList();
+            if (trackPoints.Count > 0)
+            {
+                foreach (wpt aWaypoint in inputWaypoints)
+                {
+                    double lat = double.Parse(aWaypoint.lat);
+                    double lon = double.Parse(aWaypoint.lon);
+                    trkpt nearest = trackPoints.OrderBy(trkPt => Math.Pow(double.Parse(trkPt.lat) - lat, 2) + Math.Pow(double.Parse(trkPt.lon) - lon, 2)).First();
+                    aWaypoint.ele = nearest.ele;
+                }
+            }
         }
         #endregion
         #endregion
