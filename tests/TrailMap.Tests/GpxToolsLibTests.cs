@@ -59,7 +59,7 @@ namespace TrailMap.Tests
         }
 
         [Fact]
-        public void BadInputShowsErrorAndClosesStream()
+        public void BadInputGivesNullOrAnEmptyGpxAndClosesTheStream()
         {
             var unreadable = Text("<gpx><wpt");
             Assert.Null(new GPXLoader().LoadGPXFile(unreadable));
