@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace TileDownLoader.Elevation
 {
@@ -303,7 +304,7 @@ namespace TileDownLoader.Elevation
             get
             {
                 double elevation;
-                if(!double.TryParse(this.eleField, out elevation))
+                if(!double.TryParse(this.eleField, NumberStyles.Float, CultureInfo.InvariantCulture, out elevation))
                 {
                     elevation = 0;
                 }

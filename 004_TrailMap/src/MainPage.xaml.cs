@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
 using Microsoft.Maps.MapControl;
@@ -59,7 +60,7 @@ namespace TrailMap
             }
             else if (selection != DrawToolSelection.Hand && onEdit != null)
             {
-                trkpt point = new trkpt() { lat = loc.Latitude.ToString(), lon = loc.Longitude.ToString() };
+                trkpt point = new trkpt() { lat = loc.Latitude.ToString(CultureInfo.InvariantCulture), lon = loc.Longitude.ToString(CultureInfo.InvariantCulture) };
                 if (selection == DrawToolSelection.DrawTrackAtBegin)
                 {
                     onEdit.Track.trkseg.Insert(0, point);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using TileDownLoader.Elevation;
@@ -43,6 +44,16 @@ namespace TrailMap.Tests
             Assert.Equal(2, trk.trkseg.Count);
             Assert.Equal("3", trk.trkseg[1].Latitude);
             Assert.Equal(612.5, trk.trkseg[0].Elevation);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(612.5, trk.trkseg[0].Elevation);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(0, trk.trkseg[1].Elevation);
             Assert.Contains("<trkpt lat=\"1\" lon=\"2\">", Write(trk));
 

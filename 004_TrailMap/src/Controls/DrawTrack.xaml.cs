@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using GpxToolsLib;
 using TrailMap.Utils;
 using System.Linq;
+using System.Globalization;
 
 namespace TrailMap.Controls
 {
@@ -94,7 +95,7 @@ namespace TrailMap.Controls
                 
                 foreach (wpt waypt in outputWaypoints)
                 {
-                    Location loc = new Location(double.Parse(waypt.lat), double.Parse(waypt.lon));
+                    Location loc = new Location(double.Parse(waypt.lat, CultureInfo.InvariantCulture), double.Parse(waypt.lon, CultureInfo.InvariantCulture));
                     WaypointPin pin = new WaypointPin()
                     {
                         Width = 90,
@@ -120,10 +121,10 @@ namespace TrailMap.Controls
             // The number is based on the current count, e.g. with 3 waypoints the new one is
             // "waypoint4". After removals, names can repeat.
             newWaypoint.name = string.Format("waypoint{0}", outputWaypoints.Count + 1);
-            // Coordinates are kept as strings to match the wpt fields. They are parsed back with
-            // double.Parse when pins are built.
-            newWaypoint.lon = loc.Longitude.ToString();
-            newWaypoint.lat = loc.Latitude.ToString();
+            // Coordinates are kept as strings to match the wpt fields, written as GPX has them
+            // (invariant culture). They are parsed back with double.Parse when pins are built.
+            newWaypoint.lon = loc.Longitude.ToString(CultureInfo.InvariantCulture);
+            newWaypoint.lat = loc.Latitude.ToString(CultureInfo.InvariantCulture);
             outputWaypoints.Add(newWaypoint);
         }
 
@@ -169,7 +170,7 @@ namespace TrailMap.Controls
                     // relies on that match.
                     foreach (trkpt ppTrk in aTrk.trkseg)
                     {
-                        Location loc = new Location(double.Parse(ppTrk.lat), double.Parse(ppTrk.lon), ppTrk.Elevation);
+                        Location loc = new Location(double.Parse(ppTrk.lat, CultureInfo.InvariantCulture), double.Parse(ppTrk.lon, CultureInfo.InvariantCulture), ppTrk.Elevation);
                         locs.Add(loc);
                         if (isOnEdit)
                         {
@@ -668,9 +669,9 @@ namespace TrailMap.Controls
             {
                 foreach (wpt aWaypoint in inputWaypoints)
                 {
-                    double lat = double.Parse(aWaypoint.lat);
-                    double lon = double.Parse(aWaypoint.lon);
-                    trkpt nearest = trackPoints.OrderBy(trkPt => Math.Pow(double.Parse(trkPt.lat) - lat, 2) + Math.Pow(double.Parse(trkPt.lon) - lon, 2)).First();
+                    double lat = double.Parse(aWaypoint.lat, CultureInfo.InvariantCulture);
+                    double lon = double.Parse(aWaypoint.lon, CultureInfo.InvariantCulture);
+                    trkpt nearest = trackPoints.OrderBy(trkPt => Math.Pow(double.Parse(trkPt.lat, CultureInfo.InvariantCulture) - lat, 2) + Math.Pow(double.Parse(trkPt.lon, CultureInfo.InvariantCulture) - lon, 2)).First();
                     aWaypoint.ele = nearest.ele;
                 }
             }
