@@ -21,7 +21,7 @@ namespace TrailMap.Tests
         {
             string root = Metadata("RepoRoot");
             string folder = Directory.CreateTempSubdirectory("trailmap").FullName;
-            File.Copy(Path.Combine(root, "004_TrailMap", "web", "Trailmap.html"), Path.Combine(folder, "Trailmap.html"));
+            File.Copy(Path.Combine(root, "TrailMap", "web", "Trailmap.html"), Path.Combine(folder, "Trailmap.html"));
             string pidFile = Path.Combine(folder, "mongoose.pid");
 
             var start = new ProcessStartInfo("mono", "\"" + Metadata("Launcher") + "\"")
