@@ -539,9 +539,9 @@ namespace TrailMap.Controls
                     outputWaypoints.Add(item as wpt);
                     toBeRomoved.Add(item as wpt);
                 }
-                foreach (wpt aTrk in toBeRomoved)
+                foreach (wpt aWay in toBeRomoved)
                 {
-                    inputWaypoints.Remove(aTrk);
+                    inputWaypoints.Remove(aWay);
                 }
             }
         }
@@ -550,17 +550,17 @@ namespace TrailMap.Controls
         {
             // The same collect-then-remove order, so SelectedItems is not changed while it is
             // being read.
-            List<wpt> toBeRomovedTrks = new List<wpt>();
+            List<wpt> toBeRomoved = new List<wpt>();
             if (listOfOutputWaypoints.SelectedItems != null)
             {
                 foreach (object item in listOfOutputWaypoints.SelectedItems)
                 {
                     inputWaypoints.Add(item as wpt);
-                    toBeRomovedTrks.Add(item as wpt);
+                    toBeRomoved.Add(item as wpt);
                 }
-                foreach (wpt aTrk in toBeRomovedTrks)
+                foreach (wpt aWay in toBeRomoved)
                 {
-                    outputWaypoints.Remove(aTrk);
+                    outputWaypoints.Remove(aWay);
                 }
             }
         }
